@@ -167,7 +167,7 @@ public static class Scenes
         {
             int side = sides.IndexOf(door);
             Vector2 way = toward[side];
-            Box(Make("Door" + door, "Door" + door, room, way.x * 12, way.y * 6), way.x == 0 ? 3 : 1, way.x == 0 ? 1 : 3, true);
+            Box(Make("Door" + door, "Door" + door, room, way.x * 12, way.y * 6), way.x == 0 ? 5 : 1, way.x == 0 ? 1 : 5, true);
             if (door != entered)
             {
                 GameObject point = Make("RoomSpawnPoint", "RoomSpawnPoint", room, way.x * 25, way.y * 14);

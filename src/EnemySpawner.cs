@@ -114,6 +114,10 @@ public class EnemySpawner : MonoBehaviour
             {
                 player.enemiesCleared = true;
                 Destroy(blocker);
+                if (exit != null)
+                {
+                    exit.Unblock();
+                }
                 // Room clear heal: +5, capped at max health.
                 if (Player.healthPerRoom)
                 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Exit door that records the enemy spawner of the room it overlaps.
+/// Exit door that hands itself to the enemy spawner of the room it overlaps.
 /// </summary>
 public class ExitScript : MonoBehaviour
 {
@@ -35,6 +35,7 @@ public class ExitScript : MonoBehaviour
         if (collision.CompareTag("EnemySpawner"))
         {
             spawner = collision.gameObject.GetComponent<EnemySpawner>();
+            spawner.exit = this;
         }
     }
 }

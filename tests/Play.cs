@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -30,14 +31,52 @@ static class Play
         typeof(Player).GetMethod("ResetStats", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(new Player(), null);
     }
 
-    // A new run's dungeon on this floor, one frame in.
+    // A new run's dungeon on this floor, once the entry room's neighbours are placed.
     public static Player Dungeon(int seed, int floor = 1)
     {
         NewRun();
         Player.levelCount = floor;
         Load("Dungeon", seed);
-        Hold(1);
+        Wait(.3f);
         return Player;
+    }
+
+    // An enemy prefab from the rooms' tiers, where every kind is.
+    public static EnemyParent Prefab(System.Type kind)
+    {
+        EnemySpawner spawner = All<EnemySpawner>()[0];
+        return spawner.enemiesStart.Concat(spawner.enemiesMiddle).Concat(spawner.enemiesEnd).Select(e => e.GetComponent<EnemyParent>()).First(e => e.GetType() == kind);
+    }
+
+    // An enemy copied as EnemySpawner does, then started.
+    public static EnemyParent Spawn(System.Type kind, float x, float y)
+    {
+        EnemyParent enemy = Object.Instantiate(Prefab(kind), new Vector2(x, y), Quaternion.identity);
+        Hold(1);
+        return enemy;
+    }
+
+    public static T Spawn<T>(float x, float y) where T : EnemyParent
+    {
+        return (T)Spawn(typeof(T), x, y);
+    }
+
+    // The room whose centre is here.
+    public static EnemySpawner Room(float x, float y)
+    {
+        return All<EnemySpawner>().First(s => (Vector2)s.transform.position == new Vector2(x, y));
+    }
+
+    public static void KillAll()
+    {
+        while (All<EnemyParent>().Length > 0)
+        {
+            foreach (EnemyParent enemy in All<EnemyParent>())
+            {
+                enemy.hp = 0;
+            }
+            Hold(1);
+        }
     }
 
     public static void Hold(int frames, params KeyCode[] keys)

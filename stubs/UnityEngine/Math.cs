@@ -32,6 +32,7 @@ namespace UnityEngine
 
         public override bool Equals(object other) => other is Vector2 v && this == v;
         public override int GetHashCode() => x.GetHashCode() ^ y.GetHashCode();
+        public override string ToString() => ((Vector3)this).ToString();
 
         public static float Distance(Vector2 a, Vector2 b)
         {
