@@ -61,10 +61,9 @@ public class EnemySpawner : MonoBehaviour
             }
             for (int i = 0; i < numberOfEnemies; i++)
             {
-                // The upper bound is exclusive, so the last spawn point is never picked. Picked
-                // points are destroyed, but Destroy is deferred, so the same point can be picked
-                // twice within this loop.
-                int spotValue = Random.Range(0, spawnpoints.Length - 1);
+                // Any spawn point can be picked. Picked points are destroyed, but Destroy is deferred,
+                // so the same point can be picked twice within this loop.
+                int spotValue = Random.Range(0, spawnpoints.Length);
                 if (Player.levelCount < 3)
                 {
 

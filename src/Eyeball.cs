@@ -80,7 +80,8 @@ public class Eyeball : EnemyParent
             player.UpdateHealth();
             player.isInvulnerable = true;
             SoundManager.instance.PlaySingleEfxLouder(clip);
-            // Restarts the 1.5 s timer that clears stopped.
+            // Stops, and restarts the 1.5 s timer that clears stopped.
+            stopped = true;
             StartCoroutine(WaitAtStart());
 
             Instantiate(player.particleOnHit, player.transform.position, Quaternion.identity);
