@@ -16,6 +16,16 @@ public class EnemyTests
         }
     }
 
+    // Where a hit left it for this long, then on the move again.
+    static void StaysPutAfterTheHit(Component enemy, float seconds)
+    {
+        Vector2 hit = At(enemy);
+        Play.Wait(seconds - .1f);
+        Assert.Equal(hit, At(enemy));
+        Play.Wait(.2f);
+        Assert.NotEqual(hit, At(enemy));
+    }
+
     [Fact]
     public void EveryKindIsSlowedByThePowerUpDiesWithItsSoundAndSometimesDropsAPotion()
     {
@@ -105,11 +115,7 @@ public class EnemyTests
         Assert.Equal(from, At(eyeball));
         UntilHurt(100);
         Assert.Equal(70, Player.health);
-        Vector2 hit = At(eyeball);
-        Play.Wait(1.4f);
-        Assert.Equal(hit, At(eyeball));
-        Play.Wait(.2f);
-        Assert.NotEqual(hit, At(eyeball));
+        StaysPutAfterTheHit(eyeball, 1.5f);
     }
 
     [Fact]
@@ -167,11 +173,7 @@ public class EnemyTests
         UntilHurt(100);
         Assert.Equal(85, Player.health);
         Assert.Same(weasel.Scream, SoundManager.instance.playerDamage.clip);
-        Vector2 hit = At(weasel);
-        Play.Wait(1.9f);
-        Assert.Equal(hit, At(weasel));
-        Play.Wait(.2f);
-        Assert.NotEqual(hit, At(weasel));
+        StaysPutAfterTheHit(weasel, 2);
     }
 
     [Fact]
