@@ -53,9 +53,7 @@ public static class Scenes
         view.aspect = 25f / 14;
         Make("Health").AddComponent<Text>();
         Make("Floor").AddComponent<Text>();
-        GameObject body = Make("Player", "Player");
-        body.AddComponent<Renderer>();
-        Box(body, 1, 1, false);
+        GameObject body = Shown(Make("Player", "Player"), 1, 1, false);
         Player player = body.AddComponent<Player>();
         player.playerSpeed = 5;
         player.bolt = bolt;
@@ -136,9 +134,7 @@ public static class Scenes
         templates.endRightRooms = new[] { Asset(Room("L", 'L')) };
         templates.endBottomRooms = new[] { Asset(Room("T", 'T')) };
         templates.endLeftRooms = new[] { Asset(Room("R", 'R')) };
-        templates.closedRoom = Asset(Make("ClosedRoom", "Empty"));
-        templates.closedRoom.AddComponent<Renderer>();
-        Box(templates.closedRoom, 25, 14, true);
+        templates.closedRoom = Asset(Shown(Make("ClosedRoom", "Empty"), 25, 14, true));
         templates.Key = Asset("Key", "Key", 1, true);
         templates.ExitDoor = Asset("Exit", "Exit", 1, true);
         templates.ExitDoor.AddComponent<ExitScript>();
@@ -192,9 +188,7 @@ public static class Scenes
         spawner.enemiesEnd = enemiesEnd;
         if (doors.Length == 1)
         {
-            GameObject chest = Make("Chest", "Chest", room, 0, 3);
-            chest.AddComponent<Renderer>();
-            Box(chest, 1, 1, true);
+            GameObject chest = Shown(Make("Chest", "Chest", room, 0, 3), 1, 1, true);
             chest.AddComponent<Chest>().animator = chest.AddComponent<Animator>();
         }
         return room;
@@ -236,10 +230,15 @@ public static class Scenes
     // A prefab with a placeholder look and a square box.
     static GameObject Asset(string name, string tag, float size, bool trigger)
     {
-        GameObject made = Make(name, tag);
+        return Asset(Shown(Make(name, tag), size, size, trigger));
+    }
+
+    // A placeholder look and a box.
+    static GameObject Shown(GameObject made, float width, float height, bool trigger)
+    {
         made.AddComponent<Renderer>();
-        Box(made, size, size, trigger);
-        return Asset(made);
+        Box(made, width, height, trigger);
+        return made;
     }
 
     static AudioClip Clip(string name)

@@ -19,7 +19,7 @@ namespace UnityEngine
         static readonly List<GameObject> doomed = new List<GameObject>();
         static Dictionary<long, (BoxCollider2D a, BoxCollider2D b)> touching = new Dictionary<long, (BoxCollider2D, BoxCollider2D)>();
         static readonly HashSet<Renderer> seen = new HashSet<Renderer>();
-        static readonly Dictionary<(System.Type, string), MethodInfo> messages = new Dictionary<(System.Type, string), MethodInfo>();
+        static readonly Dictionary<(System.Type, string), (MethodInfo, bool)> messages = new Dictionary<(System.Type, string), (MethodInfo, bool)>();
         const BindingFlags declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
         // A coroutine, an Invoke or a timed Destroy, due at a time on the clock.
@@ -73,17 +73,19 @@ namespace UnityEngine
         static void Call(MonoBehaviour behaviour, string name, object argument)
         {
             System.Type type = behaviour.GetType();
-            if (!messages.TryGetValue((type, name), out MethodInfo method))
+            if (!messages.TryGetValue((type, name), out var message))
             {
-                for (System.Type t = type; method == null && t != typeof(MonoBehaviour); t = t.BaseType)
+                MethodInfo found = null;
+                for (System.Type t = type; found == null && t != typeof(MonoBehaviour); t = t.BaseType)
                 {
-                    method = t.GetMethod(name, declared);
+                    found = t.GetMethod(name, declared);
                 }
-                messages[(type, name)] = method;
+                message = messages[(type, name)] = (found, found?.GetParameters().Length == 1);
             }
+            var (method, takesArgument) = message;
             try
             {
-                method?.Invoke(behaviour, method.GetParameters().Length == 1 ? new[] { argument } : null);
+                method?.Invoke(behaviour, takesArgument ? new[] { argument } : null);
             }
             catch (TargetInvocationException e)
             {
