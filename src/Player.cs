@@ -97,6 +97,11 @@ public class Player : MonoBehaviour
         UpdateHealth();
         isInvulnerable = false;
         powerUpText.enabled = false;
+        // The speed power-up is kept in a static, so each floor's new player takes it again.
+        if (speedUp)
+        {
+            playerSpeed += 1.5f;
+        }
         SoundManager.instance.footSteps.Play();
     }
 
@@ -239,6 +244,11 @@ public class Player : MonoBehaviour
         health = 100;
         maxHealth = 100;
         levelCount = 1;
+        // The damage power-up changed the bolt prefab, so it is taken back off here.
+        if (damageUp)
+        {
+            bolt.damage -= 5;
+        }
         damageUp = false;
         healthUp = false;
         speedUp = false;
@@ -383,20 +393,20 @@ public class Player : MonoBehaviour
         }
     }
     /// <summary>
-    /// Rolls until it lands on a power-up not yet owned; once all 13 are owned this loop never
-    /// ends.
+    /// Rolls until it lands on a power-up not yet owned; once all 13 are owned it gives nothing.
     /// </summary>
     private void PowerUps()
     {
         bool hasStat = false;
-        while (hasStat == false)
+        while (hasStat == false && !(damageUp && healthUp && speedUp && healthPerRoom && potionsStronger && morePotions
+            && keysHealthUp && enemiesStunned && piercingBolts && boltsDOT && resurrection && slowerEnemies && absorbProjectile))
         {
             int randomPower = Random.Range(0, 13);
             if (randomPower == 0 && damageUp == false)
             {
                 damageUp = true;
                 hasStat = true;
-                // Changes the bolt prefab, so every later bolt deals 5 more damage.
+                // Changes the bolt prefab, so every later bolt in this run deals 5 more damage.
                 bolt.damage += 5;
                 StartCoroutine(TextPowerUp("Shots now deal more damage"));
             }

@@ -23,8 +23,7 @@ public class RoomSpawner : MonoBehaviour
         // Self-destructs after waitTime, so spawning must happen within that time.
         Destroy(gameObject, waitTime);
         templates = GameObject.FindGameObjectWithTag("Rooms").GetComponent<RoomTemplates>();
-        // The count is read once at Start, so rooms spawned in the 0.2 s before Spawn runs are not
-        // counted here and the limit can be exceeded.
+        // Read again in Spawn, so rooms spawned in the 0.2 s before it runs are counted too.
         amountOfRooms = templates.numberOfRooms;
         // The delay lets overlapping spawn points meet in OnTriggerEnter2D before any room is
         // placed.
@@ -64,6 +63,7 @@ public class RoomSpawner : MonoBehaviour
     }
     void Spawn()
     {
+        amountOfRooms = templates.numberOfRooms;
         if (spawned == false)
         {
             if (openingDirection == 1 && amountOfRooms < limit)

@@ -191,7 +191,7 @@ public class EnemyTests
     [Fact]
     public void ZombieWalksAtThePlayerPausingAtRandomAndHitsHard()
     {
-        Play.Dungeon(1);
+        Play.Dungeon(5);
         Zombie zombie = Play.Spawn<Zombie>(4, 0);
         bool paused = false;
         for (int frame = 0; frame < 400 && Player.health == 100; frame++)

@@ -25,10 +25,11 @@ static class Play
         Engine.Step();
     }
 
-    // A new run, as after a game over: the game's own reset of every static.
+    // A new run, as after a game over: the game's own reset of every static, by the live player
+    // where there is one, as it also takes the damage power-up back off the bolt prefab.
     public static void NewRun()
     {
-        typeof(Player).GetMethod("ResetStats", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(new Player(), null);
+        typeof(Player).GetMethod("ResetStats", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(All<Player>().FirstOrDefault() ?? new Player(), null);
     }
 
     // A new run's dungeon on this floor, once the entry room's neighbours are placed.

@@ -25,6 +25,13 @@ public class PlayerTests
         Play.Hold(10, KeyCode.D);
         Assert.Equal(-1.5f, player.transform.position.x, 3);
         Assert.Equal(1, Facing(player), 3);
+
+        // The speed power-up lasts onto the next floor.
+        Player.speedUp = true;
+        Play.Load("Dungeon");
+        Play.Wait(.3f);
+        Play.Hold(25, KeyCode.W);
+        Assert.Equal(3.25f, Play.Player.transform.position.y, 3);
     }
 
     [Fact]
@@ -100,18 +107,27 @@ public class PlayerTests
         Play.Wait(1);
         foreach (FieldInfo powerUp in typeof(Player).GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => f.FieldType == typeof(bool)))
         {
-            powerUp.SetValue(null, powerUp.Name != nameof(Player.slowerEnemies));
+            powerUp.SetValue(null, powerUp.Name != nameof(Player.damageUp));
         }
-        Chest chest = Play.All<Chest>()[0];
-        player.transform.position = chest.transform.position;
+        int damage = player.bolt.damage;
+        Chest[] chests = Play.All<Chest>();
+        player.transform.position = chests[0].transform.position;
         Play.Hold(1);
-        Assert.True(Player.slowerEnemies);
+        Assert.True(Player.damageUp);
+        Assert.Equal(damage + 5, player.bolt.damage);
         Assert.True(player.powerUpText.enabled);
-        Assert.Equal("Enemies will now move a little slower", player.powerUpText.text);
+        Assert.Equal("Shots now deal more damage", player.powerUpText.text);
         Play.Wait(1);
-        Assert.True(chest == null);
+        Assert.True(chests[0] == null);
         Play.Wait(1);
         Assert.False(player.powerUpText.enabled);
+
+        // With all thirteen owned, a chest gives nothing.
+        player.transform.position = chests[1].transform.position;
+        Assert.True(System.Threading.Tasks.Task.Run(() => Play.Hold(1)).Wait(5000));
+        Assert.False(player.powerUpText.enabled);
+        // The run's own reset takes the damage back off the bolt prefab for the tests after.
+        Play.NewRun();
     }
 
     [Fact]
@@ -119,7 +135,10 @@ public class PlayerTests
     {
         Player player = Play.Dungeon(1, 2);
         Player.resurrection = true;
+        // As the damage power-up leaves the bolt prefab.
         Player.damageUp = true;
+        int damage = player.bolt.damage;
+        player.bolt.damage += 5;
         Player.health = 0;
         Play.Hold(1);
         Assert.Equal(50, Player.health);
@@ -136,5 +155,6 @@ public class PlayerTests
         Assert.False(Player.resurrection);
         Assert.False(Player.hasResurrected);
         Assert.False(Player.damageUp);
+        Assert.Equal(damage, player.bolt.damage);
     }
 }
