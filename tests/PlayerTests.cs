@@ -135,7 +135,7 @@ public class PlayerTests
     {
         Player player = Play.Dungeon(1, 2);
         Player.resurrection = true;
-        // As the damage power-up leaves the bolt prefab.
+        // The damage power-up owned as a chest leaves it: the flag set and 5 more damage on the bolt prefab.
         Player.damageUp = true;
         int damage = player.bolt.damage;
         player.bolt.damage += 5;
