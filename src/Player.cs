@@ -366,28 +366,28 @@ public class Player : MonoBehaviour
             Debug.Log("Collided with DoorR");
             // Doors push the player 4 units sideways or 7 vertically into the next room and move
             // the camera one room: 25 units across or 14 up or down.
-            transform.Translate(Vector2.right * 4f, 0); //To move player
+            transform.Translate(Vector2.right * 4f, Space.World); //To move player
             Camera.main.transform.Translate(Vector2.right * 25f);
             StartCoroutine(WaitAtRoom());
         }
         if (collision.CompareTag("DoorL"))
         {
             Debug.Log("Collided with DoorL");
-            transform.Translate(Vector2.left * 4f, 0); //To move player
+            transform.Translate(Vector2.left * 4f, Space.World); //To move player
             Camera.main.transform.Translate(Vector2.left * 25f);
             StartCoroutine(WaitAtRoom());
         }
         if (collision.CompareTag("DoorT"))
         {
             Debug.Log("Collided with DoorT");
-            transform.Translate(Vector2.up * 7f, 0); //To move player
+            transform.Translate(Vector2.up * 7f, Space.World); //To move player
             Camera.main.transform.Translate(Vector2.up * 14f);
             StartCoroutine(WaitAtRoom());
         }
         if (collision.CompareTag("DoorB"))
         {
             Debug.Log("Collided with DoorB");
-            transform.Translate(Vector2.down * 7f, 0); //To move player
+            transform.Translate(Vector2.down * 7f, Space.World); //To move player
             Camera.main.transform.Translate(Vector2.down * 14f);
             StartCoroutine(WaitAtRoom());
         }
