@@ -53,10 +53,7 @@ public class EnemyParent : MonoBehaviour
                 // one ends.
                 StartCoroutine(Halt());
             }
-            // Damage comes from the player's bolt; this local hides the enemy's contact damage
-            // field.
-            int damage = player.bolt.damage;
-            hp -= damage;
+            hp -= player.bolt.damage;
             if(Player.boltsDOT) //perk from former streamer
             {
                 // Poison stacks per hit: 11 ticks of 2 hp, the first at once, 22 hp over about 10
