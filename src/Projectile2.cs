@@ -20,7 +20,6 @@ public class Projectile2 : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        float translation = speed * Time.deltaTime;
         // MoveTowards stops at the point, so the projectile then sits there until hit or timed
         // out.
         transform.position = Vector2.MoveTowards(transform.position, direction, speed * Time.deltaTime);//move in chosen direction, for the Dyes
